@@ -4,7 +4,6 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 
-using DevExpress.Data;
 using ValreNex.Controls.WinForms.ConfigurationPanels;
 using ValreNex.Classification.UILogic;
 

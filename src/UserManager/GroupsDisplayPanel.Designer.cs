@@ -19,7 +19,6 @@ namespace ValreNex.Controls.WinForms.UserManager
     using DevExpress.XtraEditors.Controls;
     using DevExpress.XtraGrid;
     using DevExpress.XtraGrid.Columns;
-    using DevExpress.XtraGrid.Views.Base;
     using DevExpress.XtraGrid.Views.Grid;
     using ValreNex.Classification.UILogic;
     using ValreNex.Controls.WinForms.ConfigurationPanels;
@@ -204,6 +203,11 @@ namespace ValreNex.Controls.WinForms.UserManager
 
             foreach (DataRow row in DisplayData.Rows)
             {
+                if (row.RowState == DataRowState.Deleted)
+                {
+                    continue;
+                }
+
                 if ((string)(row[UserManagerConstants.c_ModifiedColumnName]) == Editor.RowHasErrorIndicator)
                 {
                     result = true;

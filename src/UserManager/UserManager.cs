@@ -414,7 +414,7 @@ namespace ValreNex.Controls.WinForms.UserManager
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager( typeof( UserManager ) );
             m_TabControl = new DevExpress.XtraTab.XtraTabControl();
             m_UsersTabPage = new DevExpress.XtraTab.XtraTabPage();
-            m_UsersDisplayPanel = new ValreNex.Controls.WinForms.UserManager.UsersDisplayPanel();
+            m_UsersDisplayPanel = new ValreNex.Controls.WinForms.UsersDisplayPanel();
             m_GroupsTabPage = new DevExpress.XtraTab.XtraTabPage();
             m_GroupsDisplayPanel = new ValreNex.Controls.WinForms.UserManager.GroupsDisplayPanel();
             ( ( System.ComponentModel.ISupportInitialize ) ( m_TabControl ) ).BeginInit();

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
-using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 
@@ -28,13 +27,13 @@ namespace ValreNex.Controls.WinForms.UserManager.GroupsPanel
 
         #region Enumerators
         /// <summary>
-        /// Only membership changes are distinguished here, a user added to or removed from the
-        /// group.
+        /// A user added to or removed from the group, or its name or description changed.
         /// </summary>
         public enum GroupChangeType
         {
             UserAdded,
             UserDeleted,
+            Changed,
         }
         #endregion
 

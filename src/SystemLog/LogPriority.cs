@@ -1,0 +1,8 @@
+namespace ValreNex.SystemLog
+{
+    public enum LogPriority
+    {
+        LOW_ERROR,
+        MEDIUM_ERROR
+    }
+}
