@@ -101,13 +101,17 @@ namespace UserManagerTests
     /// </summary>
     public abstract class DialogueTest : IDisposable
     {
+        protected const string Users = "m_UsersDisplayPanel";
+        protected const string Groups = "m_GroupsDisplayPanel";
+        protected const string GlobalGroupId = "6f1c2a40-0000-4000-8000-000000000001";
         protected static readonly string StorePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UserData.xml");
+        protected static readonly string SeedPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SeedUserData.xml");
 
         protected TestDialogue m_Dialogue;
 
         protected DialogueTest()
         {
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SeedUserData.xml"), StorePath, true);
+            File.Copy(SeedPath, StorePath, true);
         }
 
         public void Dispose()
@@ -129,6 +133,35 @@ namespace UserManagerTests
             m_Dialogue = new TestDialogue();
             m_Dialogue.Show();
             Application.DoEvents();
+        }
+
+        protected void ClickDialogueButton(string buttonName)
+        {
+            Find<Button>(buttonName).PerformClick();
+        }
+
+        protected void AddUser(string username)
+        {
+            ShowTab(0);
+            Click(Users, "m_NewButton");
+            Type(Users, "m_UsernameTextBox", username);
+            Type(Users, "m_PasswordTextBox", "pw");
+            Type(Users, "m_ReenterPasswordTextBox", "pw");
+        }
+
+        protected void AddGroup(string groupName)
+        {
+            ShowTab(1);
+            Click(Groups, "m_NewButton");
+            Type(Groups, "m_GroupNameTextBox", groupName);
+        }
+
+        /// <summary>
+        /// The user's item in the group editor's checked list of users.
+        /// </summary>
+        protected ListViewItem Member(string text)
+        {
+            return Find<ListView>(Groups, "m_UserListView").FindItemWithText(text);
         }
 
         protected T Find<T>(string name) where T : Control

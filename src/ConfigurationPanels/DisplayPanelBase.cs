@@ -317,12 +317,10 @@ namespace ValreNex.Controls.WinForms.ConfigurationPanels
             // 
             // m_HelpLinkLabel
             // 
-            m_HelpLinkLabel.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            m_HelpLinkLabel.Location = new Point(895, 6);
+            m_HelpLinkLabel.Location = new Point(955, 6);
             m_HelpLinkLabel.Name = "m_HelpLinkLabel";
-            m_HelpLinkLabel.Size = new Size(100, 20);
+            m_HelpLinkLabel.Size = new Size(40, 20);
             m_HelpLinkLabel.Text = "Help";
-            m_HelpLinkLabel.TextAlign = ContentAlignment.MiddleRight;
             m_HelpLinkLabel.LinkClicked += new LinkLabelLinkClickedEventHandler(m_HelpLinkLabel_LinkClicked);
             // 
             // m_ButtonPanel

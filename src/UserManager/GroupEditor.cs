@@ -81,9 +81,6 @@ namespace ValreNex.Controls.WinForms.UserManager
         protected override void ShowData()
         {
             Title = UserManagerResources.EditUserGroup;
-
-            string groupName = (CurrentRow == null) ? string.Empty : (string)CurrentRow[UserManagerConstants.c_GroupsGroupNameColumnName];
-            m_MembersLabel.Text = string.Format(UserManagerResources.MembersOf, groupName);
         }
 
         protected override bool ValidateData()
@@ -171,6 +168,11 @@ namespace ValreNex.Controls.WinForms.UserManager
 
         #region Event Delegate Methods
 
+        private void m_GroupNameTextBox_TextChanged(object sender, EventArgs e)
+        {
+            m_MembersLabel.Text = string.Format(UserManagerResources.MembersOf, m_GroupNameTextBox.Text);
+        }
+
         private void m_UserListView_ItemChecked(object sender, ItemCheckedEventArgs e)
         {
             if (m_ShowingData || CurrentRow == null || m_MemberList == null)
@@ -226,9 +228,11 @@ namespace ValreNex.Controls.WinForms.UserManager
         private void InitializeComponent()
         {
             m_GroupNameTextBox = AddTextField("m_GroupNameTextBox", "Group name:", UserManagerConstants.c_GroupsGroupNameColumnName, 10, 10);
+            m_GroupNameTextBox.TextChanged += new EventHandler(m_GroupNameTextBox_TextChanged);
             AddTextField("m_DescriptionTextBox", "Description:", UserManagerConstants.c_GroupsDescriptionColumnName, 10, 40);
 
-            m_MembersLabel = AddLabel(string.Empty, 380, 13);
+            m_MembersLabel = AddLabel(string.Format(UserManagerResources.MembersOf, string.Empty), 380, 13);
+            m_MembersLabel.Name = "m_MembersLabel";
             m_MembersLabel.Size = new Size(590, 20);
 
             m_UserListView = new ListView();
