@@ -71,6 +71,7 @@ namespace ValreNex.Controls.WinForms.ConfigurationPanels
             set
             {
                 m_Editor = value;
+                m_Editor.Enabled = false;
                 m_Editor.EditorDataChangedEvent += new EditorBase.EditorDataChanged(Editor_EditorDataChanged);
             }
         }
