@@ -162,6 +162,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                 gridColumn.DataPropertyName = column.FieldName;
                 gridColumn.HeaderText = column.Caption;
                 gridColumn.Width = column.Width;
+                // Sorting would move an edited row away from the selection, which stays in place.
+                gridColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
 
                 DevExpress.Utils.AppearanceObject appearance = column.AppearanceCell;
 
