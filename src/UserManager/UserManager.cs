@@ -183,6 +183,7 @@ namespace ValreNex.Controls.WinForms.UserManager
             set
             {
                 m_AccessLevelNamesTable = value;
+                m_AccessLevelNamesHashtable = null;
             }
         }
 
@@ -196,10 +197,9 @@ namespace ValreNex.Controls.WinForms.UserManager
                     // now load table with data so we don't have to do it everytime we show the UserProperties dialog.
                     foreach (DataRow row in AccessLevelNamesTable.Rows)
                     {
-                        // The hashtable is filled once, on first read after the access-level table
-                        // is assigned, and never rebuilt; if the table is reloaded with new rows,
-                        // the old map is still returned. Duplicate role IDs do not throw: the last
-                        // row read wins.
+                        // The hashtable is filled on first read after the access-level table is
+                        // assigned, and rebuilt after each new assignment. Duplicate role IDs do
+                        // not throw: the last row read wins.
                         string roleId = (string)row[ UserManagerConstants.c_AccessLevelRoleIdColumnName ];
                         string roleName = (string)row[ UserManagerConstants.c_AccessLevelRoleNameColumnName ];
                         m_AccessLevelNamesHashtable[roleId] = roleName;
