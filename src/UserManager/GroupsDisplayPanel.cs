@@ -1,8 +1,3 @@
-using System.CodeDom.Compiler;
-using System.Diagnostics.CodeAnalysis;
-using System.Runtime.CompilerServices;
-using System.Runtime.Serialization.Formatters;
-
 namespace ValreNex.Controls.WinForms.UserManager
 {
     using System;
@@ -11,7 +6,6 @@ namespace ValreNex.Controls.WinForms.UserManager
     using System.Data;
     using System.Drawing;
     using System.IO;
-    using System.Runtime.Serialization.Formatters;
     using System.Text;
     using System.Windows.Forms;
     using DevExpress.Utils;
@@ -55,7 +49,7 @@ namespace ValreNex.Controls.WinForms.UserManager
         {
             set
             {
-                m_GroupEditor.UserList = (value);
+                m_GroupEditor.UserList = value;
             }
         }
 
@@ -64,7 +58,7 @@ namespace ValreNex.Controls.WinForms.UserManager
         {
             set
             {
-                m_GroupEditor.AccessLevelNamesHashtable = (value);
+                m_GroupEditor.AccessLevelNamesHashtable = value;
             }
         }
         #endregion
@@ -105,7 +99,7 @@ namespace ValreNex.Controls.WinForms.UserManager
             // get the selected group id
             DataRow[] selectedRows = m_GridView.GetSelectedDataRows();
             DataRow selectedRow = selectedRows[0];
-            string selectedGroupId = (string)(selectedRow[UserManagerConstants.c_GroupsGroupIdColumnName]);
+            string selectedGroupId = (string)selectedRow[UserManagerConstants.c_GroupsGroupIdColumnName];
 
             // DataTable of users for selected group
             UserManagerDisplayManager displayMgr = UserManagerDisplayManager.GetInstance();
@@ -126,10 +120,8 @@ namespace ValreNex.Controls.WinForms.UserManager
             // disable editing of the "Global" group
             if (GlobalGroupIsSelected())
             {
-                this.Editor.Enabled = (false);
+                this.Editor.Enabled = false;
             }
-
-            return;
         }
 
 
@@ -158,12 +150,12 @@ namespace ValreNex.Controls.WinForms.UserManager
                         if (firstSelectedRow.RowState != DataRowState.Added)
                         {
 
-                            // get the selected row's group name
-                            string currentGroupName = (string)firstSelectedRow[UserManagerConstants.c_ModifiedColumnName];
+                            // get the selected row's modified status
+                            string rowModifiedStatus = (string)firstSelectedRow[UserManagerConstants.c_ModifiedColumnName];
 
 
                             // the group has been modified, so it should be revertable
-                            if (currentGroupName == Editor.RowModifiedIndicator || currentGroupName == Editor.RowHasErrorIndicator)
+                            if (rowModifiedStatus == Editor.RowModifiedIndicator || rowModifiedStatus == Editor.RowHasErrorIndicator)
                             {
                                 result = true;
                             }
@@ -191,10 +183,8 @@ namespace ValreNex.Controls.WinForms.UserManager
 
             string groupId = System.Guid.NewGuid().ToString();
             row[UserManagerConstants.c_GroupsGroupIdColumnName] = groupId;
-            row[UserManagerConstants.c_GroupsGroupNameColumnName] = (string.Empty);
-            row[UserManagerConstants.c_GroupsDescriptionColumnName] = (string.Empty);
-
-            return;
+            row[UserManagerConstants.c_GroupsGroupNameColumnName] = string.Empty;
+            row[UserManagerConstants.c_GroupsDescriptionColumnName] = string.Empty;
         }
 
         protected override bool DisplayDataHasErrors()
@@ -208,7 +198,7 @@ namespace ValreNex.Controls.WinForms.UserManager
                     continue;
                 }
 
-                if ((string)(row[UserManagerConstants.c_ModifiedColumnName]) == Editor.RowHasErrorIndicator)
+                if ((string)row[UserManagerConstants.c_ModifiedColumnName] == Editor.RowHasErrorIndicator)
                 {
                     result = true;
                     break;
@@ -229,7 +219,7 @@ namespace ValreNex.Controls.WinForms.UserManager
 
             // get the selected group id
             DataRow[] selectedRows = m_GridView.GetSelectedDataRows();
-            string selectedGroupId = (string)(selectedRows[0][UserManagerConstants.c_GroupsGroupIdColumnName]);
+            string selectedGroupId = (string)selectedRows[0][UserManagerConstants.c_GroupsGroupIdColumnName];
 
             // get rid of group membership changes
             UserManagerDisplayManager displayMgr = UserManagerDisplayManager.GetInstance();
@@ -257,36 +247,36 @@ namespace ValreNex.Controls.WinForms.UserManager
         {
             StringBuilder sb = new StringBuilder();
 
-            string groupId = (string)(groupRow[UserManagerConstants.c_GroupsGroupIdColumnName]);
+            string groupId = (string)groupRow[UserManagerConstants.c_GroupsGroupIdColumnName];
             UserManagerDisplayManager displayMgr = UserManagerDisplayManager.GetInstance();
             DataTable groupMemberTable = displayMgr.GetUsersForGroup(groupId);
-            int i = groupMemberTable.Rows.Count;
+            int memberCount = groupMemberTable.Rows.Count;
 
-            if (i > 0)
+            if (memberCount > 0)
             {
                 string membersDisplay = null;
 
-                for (int j = 0; j < i; j++)
+                for (int j = 0; j < memberCount; j++)
                 {
                     DataRow memberRow = groupMemberTable.Rows[j];
 
                     // get user's first and last names for display
-                    if (memberRow[UserManagerConstants.c_UsersFirstNameColumnName] != DBNull.Value && memberRow[UserManagerConstants.c_UsersLastNameColumnName] != DBNull.Value && (((string)(memberRow[UserManagerConstants.c_UsersFirstNameColumnName])) != string.Empty) && (((string)(memberRow[UserManagerConstants.c_UsersLastNameColumnName])) != string.Empty))
+                    if (memberRow[UserManagerConstants.c_UsersFirstNameColumnName] != DBNull.Value && memberRow[UserManagerConstants.c_UsersLastNameColumnName] != DBNull.Value && (string)memberRow[UserManagerConstants.c_UsersFirstNameColumnName] != string.Empty && (string)memberRow[UserManagerConstants.c_UsersLastNameColumnName] != string.Empty)
                     {
 
-                        string firstName = (string)(memberRow[UserManagerConstants.c_UsersFirstNameColumnName]);
-                        string lastName = (string)(memberRow[UserManagerConstants.c_UsersLastNameColumnName]);
+                        string firstName = (string)memberRow[UserManagerConstants.c_UsersFirstNameColumnName];
+                        string lastName = (string)memberRow[UserManagerConstants.c_UsersLastNameColumnName];
                         membersDisplay = string.Format(UserManagerResources.UserFullName, firstName, lastName);
                     }
                     // or get user's username for display
                     else
                     {
-                        membersDisplay = (string)(memberRow[UserManagerConstants.c_UsersUsernameColumnName]);
+                        membersDisplay = (string)memberRow[UserManagerConstants.c_UsersUsernameColumnName];
                     }
 
                     sb.Append(membersDisplay);
 
-                    if (j <= i - 2)
+                    if (j <= memberCount - 2)
                     {
                         sb.Append(UserManagerResources.UsernameDelimiter);
                     }
@@ -309,7 +299,7 @@ namespace ValreNex.Controls.WinForms.UserManager
             // get the currently selected group
             DataRow[] selectedRows = m_GridView.GetSelectedDataRows();
             DataRow selectedRow = selectedRows[0];
-            string selectedGroupId = (string)(selectedRow[UserManagerConstants.c_GroupsGroupIdColumnName]);
+            string selectedGroupId = (string)selectedRow[UserManagerConstants.c_GroupsGroupIdColumnName];
 
             if (selectedGroupId == UserManagerConstants.c_GlobalGroupId)
             {
