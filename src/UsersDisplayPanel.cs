@@ -35,7 +35,7 @@ namespace ValreNex.Controls.WinForms
 
             // Editor has to be assigned after InitializeComponent has created m_UserEditor, since
             // the property setters cast Editor back to UserEditor.
-            this.Editor = (EditorBase)m_UserEditor;
+            this.Editor = m_UserEditor;
 
             m_GridView.DisableGrouping();
 

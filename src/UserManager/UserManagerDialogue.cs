@@ -1,14 +1,8 @@
-using System.CodeDom.Compiler;
-using System.Diagnostics.CodeAnalysis;
-using System.Runtime.CompilerServices;
-using System.Runtime.Serialization.Formatters;
-
 namespace ValreNex.Controls.WinForms.UserManager
 {
     using System;
     using System.ComponentModel;
     using System.Drawing;
-    using System.Runtime.Serialization.Formatters;
     using System.Text;
     using System.Windows.Forms;
     using DevExpress.XtraEditors;
@@ -107,7 +101,7 @@ namespace ValreNex.Controls.WinForms.UserManager
         protected override void Init()
         {
             this.Content = new UserManager();
-            ((UserManager)(this.Content)).CurrentUserID = m_CurrentUserID;
+            ((UserManager)this.Content).CurrentUserID = m_CurrentUserID;
         }
 
         protected override void LoadData()
@@ -199,7 +193,6 @@ namespace ValreNex.Controls.WinForms.UserManager
         protected override void HandleDataChangedEvent_DataSaved(DisplayDataChangedEventArgs args)
         {
             ResetAllFlags();
-            return;
         }
 
 
@@ -260,7 +253,7 @@ namespace ValreNex.Controls.WinForms.UserManager
             base.Dispose(disposing);
         }
 
-        private void  InitializeComponent()
+        private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(UserManagerDialogue));
             this.SuspendLayout();
@@ -288,7 +281,7 @@ namespace ValreNex.Controls.WinForms.UserManager
         // indicator that the group data has changed
         private bool m_GroupDataHasChanged = false;
 
-        // indicator that there are erros in the user account data
+        // indicator that there are errors in the user account data
         private bool m_UsersDataHasErrors = false;
 
         // indicator that there are errors in the group data

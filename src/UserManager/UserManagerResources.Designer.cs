@@ -1,10 +1,7 @@
 using System.CodeDom.Compiler;
 using System.ComponentModel;
 using System.Diagnostics;
-using System.Diagnostics.CodeAnalysis;
-using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Runtime.Serialization.Formatters;
 
 namespace ValreNex.Controls.WinForms.UserManager
 {
